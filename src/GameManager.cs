@@ -1,4 +1,3 @@
-using Games.Core;
 using Games.UI;
 using System.Collections;
 using System.Collections.Generic;

@@ -43,6 +43,7 @@ namespace Games.UI {
         {
             ButtonPressSound();
             DestroyObjects();
+            GameManager.Instance.HomeScreen();
             GameManager.Instance.gameState = GameState.inMenu;
             ViewController.Instance.Show(ScreenEnum.MainMenu);
         }

@@ -86,6 +86,7 @@ namespace Games.UI {
 			if (GameManager.Instance.gameState == GameState.inPause)
 			{
 				ButtonPressSound();
+                GameManager.Instance.HomeScreen();
                 GameManager.Instance.gameState = GameState.inMenu;
                 // The main menu is requested before the popup hides, so the popup fades out over
                 // the menu.

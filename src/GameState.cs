@@ -1,0 +1,13 @@
+public enum GameState
+{
+    gameStart,
+    inMenu,
+    taptoPlay,
+    inPlay,
+    inPause,
+    waitForPlay,
+    inPowerUp,
+    gameFreeze,
+    inGameOverHold,
+    gameOver
+}
