@@ -104,7 +104,7 @@ public class JobTests : SceneTest
         for (int frame = 0; frame < 60 * 60; frame++)
         {
             Do("wait 0.0167");
-            foreach (ObstracleMove moving in Engine.Components.OfType<ObstracleMove>().Where(m => m.gameObject.activeInHierarchy && active.Add(m.gameObject)))
+            foreach (ObstracleMove moving in Engine.Components.OfType<ObstracleMove>().Where(m => m.gameObject.activeInHierarchy && active.Add(m.gameObject)).ToList())
             {
                 Vector3 at = moving.transform.position;
                 Assert.Equal(15f, at.x);
@@ -117,7 +117,7 @@ public class JobTests : SceneTest
                 Assert.InRange(at.y, low, high);
                 spawned.Add(moving.gameObject);
                 Do("wait 1");
-                Assert.Equal(15f - 5.3f * ObstracleController.Instance.obs_MoveSpeed / 5.3f, moving.transform.position.x, 1);
+                Assert.Equal(15f - ObstracleController.Instance.obs_MoveSpeed, moving.transform.position.x, 1);
             }
             active.RemoveWhere(o => !o.activeInHierarchy);
         }
@@ -145,7 +145,7 @@ public class JobTests : SceneTest
         Do("touch " + tag);
         Assert.Equal(GameState.inGameOverHold, Game.gameState);
         Assert.Contains("sound: " + sound, output.ToString());
-        Assert.False(Player.GetComponent<CircleCollider2D>().enabled && tag != "Finish");
+        Assert.Equal(tag == "Finish", Player.GetComponent<CircleCollider2D>().enabled);
         Do("wait 1.4");
         Assert.False(Shown("GameOver"));
         Do("wait 0.2");

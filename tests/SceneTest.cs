@@ -29,6 +29,7 @@ public abstract class SceneTest
     protected void Launch()
     {
         Engine.Clear();
+        // Setting the file again drops what PlayerPrefs held in memory: only what was saved stays.
         PlayerPrefs.FilePath = PlayerPrefs.FilePath;
         SceneBuilder.Build();
         Do("wait 1");
