@@ -16,7 +16,15 @@ public static class Host
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
-            Console.WriteLine(Do(line));
+            try
+            {
+                Console.WriteLine(Do(line));
+            }
+            catch (Exception e)
+            {
+                // As the Unity player does, an exception in a script is reported and play goes on.
+                Console.WriteLine("exception: " + e.Message);
+            }
         }
     }
 
