@@ -2,6 +2,7 @@
 // standard input and plays it. Commands: tap | press <Class.Method> [words] | touch <tag> |
 // wait <seconds> | quit. After each command one line tells the state of the game.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -60,11 +61,12 @@ public static class Host
     static string Press(string handler, object[] args)
     {
         string[] names = handler.Split('.');
-        foreach (Component component in Engine.Components.OrderBy(c => !c.gameObject.activeInHierarchy))
+        IEnumerable<Component> named = Engine.Components.Where(c => names.Length == 2 && (c.GetType().Name == names[0] || c.name == names[0]));
+        foreach (Component component in named.OrderBy(c => !c.gameObject.activeInHierarchy))
         {
             MethodInfo method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .FirstOrDefault(m => m.Name == names.Last() && m.GetParameters().Length == args.Length);
-            if (names.Length == 2 && (component.GetType().Name == names[0] || component.name == names[0]) && method != null)
+                .FirstOrDefault(m => m.Name == names[1] && m.GetParameters().Length == args.Length);
+            if (method != null)
             {
                 method.Invoke(component, BindingFlags.DoNotWrapExceptions, null, args, null);
                 return null;

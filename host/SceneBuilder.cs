@@ -1,6 +1,7 @@
 // Lays the game's scene out in code, as the Unity editor would have: the objects, components,
 // prefabs and inspector fields that the scripts use. Art is blank placeholders; prefabs are kept
 // under an inactive parent.
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Games.UI;
@@ -47,7 +48,7 @@ public static class SceneBuilder
 
         ObstracleController obstracles = Add<ObstracleController>("ObstracleController");
         obstracles.Obstracles = new[] { "Pillar", "PillarUp", "Thunder1", "Thunder2", "Box2", "Box3", "Box4", "Box5" }.Select(Obstracle).ToArray();
-        obstracles.obstraclesList = new System.Collections.Generic.List<GameObject>();
+        obstracles.obstraclesList = new List<GameObject>();
         obstracles.TNT1 = new Sprite { name = "TNT1" };
         obstracles.TNT2 = new Sprite { name = "TNT2" };
         obstracles.Pillar = new Sprite { name = "Pillar" };
