@@ -34,6 +34,12 @@ public class LeaderBoardManager : MonoBehaviour
 
     }
 
+    private void OnDestroy()
+    {
+        UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+        UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
+    }
+
     void Start()
     {
     }

@@ -113,10 +113,10 @@ public class ObstracleController : Singleton<ObstracleController>
             }
 
             obsGenrateCount++;
-            // Starts at a random index and wraps around to find an inactive obstacle whose name
-            // differs from the last one. If every entry is active or shares that name, this loop
-            // never ends and the game hangs.
-            for (int j = Random.Range(0,obstraclesList.Count); j < obstraclesList.Count; j++)
+            // Starts at a random index and wraps around once to find an inactive obstacle whose name
+            // differs from the last one. If every entry is active or shares that name, none is sent
+            // this cycle.
+            for (int j = Random.Range(0,obstraclesList.Count), n = 0; n < obstraclesList.Count; j++, n++)
             {
                 if (!obstraclesList[j].activeInHierarchy && previuseObs.name != obstraclesList[j].name)
                 {

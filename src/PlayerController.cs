@@ -89,8 +89,10 @@ public class PlayerController : Singleton<PlayerController>
         // Hits are ignored while the power is on; coins below are still collected.
         if (!powerOn)
         {
-            
-            GetComponent<SpriteRenderer>().sprite = Singleton<ObstracleController>.Instance.PlayerSadImg;
+            if (!col.gameObject.tag.EndsWith("_Coin"))
+            {
+                GetComponent<SpriteRenderer>().sprite = Singleton<ObstracleController>.Instance.PlayerSadImg;
+            }
             if (col.gameObject.CompareTag("Finish"))
             {
                 stopCharacterMovement();

@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Games.UI;
 using Kino;
 using UnityEngine;
@@ -127,6 +129,13 @@ public class JobTests : SceneTest
         Assert.InRange(coins, 1, spawned.Count);
         Assert.True(ObstracleController.Instance.obs_MoveSpeed > 5.3f);
         Assert.True(BackgroundController.Instance.AnimationRate > 1);
+
+        // With one kind of obstacle alone, no entry differs from the last one sent: none goes and the run goes on.
+        Do("touch Finish", "wait 2");
+        ObstracleController.Instance.Obstracles = ObstracleController.Instance.Obstracles.Take(1).ToArray();
+        StartRun();
+        Assert.True(Task.Run(() => Do("wait 8")).Wait(TimeSpan.FromSeconds(20)), "the spawn's search never ended");
+        Assert.Equal(GameState.inPlay, Game.gameState);
     }
 
     [Theory]
