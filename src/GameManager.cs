@@ -55,9 +55,9 @@ public class GameManager : Singleton<GameManager>
                     Singleton<UIDisplayScoreManager>.Instance.displayInPlayScore_Coin();
                     // A fresh character is instantiated on each taptoPlay, so the previous one
                     // must already have been destroyed through DestroyAllObject.
-                    Character = (GameObject)MonoBehaviour.Instantiate(player, Vector2.zero, Quaternion.identity);
+                    Character = MonoBehaviour.Instantiate(player, Vector2.zero, Quaternion.identity);
                     Character.transform.SetParent(runtimeEnvironment.transform);
-                    Singleton<PlayerController>.Instance.thunderEffect = (GameObject)MonoBehaviour.Instantiate(ThunderEffect, Vector2.zero, ThunderEffect.transform.rotation);
+                    Singleton<PlayerController>.Instance.thunderEffect = MonoBehaviour.Instantiate(ThunderEffect, Vector2.zero, ThunderEffect.transform.rotation);
                     Singleton<PlayerController>.Instance.thunderEffect.transform.SetParent(runtimeEnvironment.transform);
                     ActiveTapToStartCorutine();
 

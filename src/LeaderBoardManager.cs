@@ -60,8 +60,8 @@ public class LeaderBoardManager : MonoBehaviour
 
     public void AddScoreToLeaderBoard()
     {
-        // Submits the stored best score, cast to long, not the score of the current run.
-        SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.SubmitScore(AndroidLeaderId, (long)Singleton<ScoreManager>.Instance.runtimeData.currentBestScore, 0L);
+        // Submits the stored best score, not the score of the current run.
+        SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.SubmitScore(AndroidLeaderId, Singleton<ScoreManager>.Instance.runtimeData.currentBestScore, 0L);
        
     }
 

@@ -45,7 +45,7 @@ public class ObstracleController : Singleton<ObstracleController>
         // A,B,C,A,B,C.
         for (int i = 0, j = 0; i < Obstracles.Length * 2; i++)
         {
-            Obstracle = (GameObject)Instantiate(Obstracles[j], new Vector2(15, 0), Quaternion.identity);
+            Obstracle = Instantiate(Obstracles[j], new Vector2(15, 0), Quaternion.identity);
             Obstracle.transform.SetParent(Singleton<GameManager>.Instance.runtimeEnvironment.transform);
             Obstracle.SetActive(false);
             obstraclesList.Add(Obstracle);
