@@ -44,7 +44,7 @@ public class GameManager : Singleton<GameManager>
                     Singleton<VisualEffects>.Instance.Active();
                     // Gravity is applied only once play begins, so the character hangs at the
                     // origin while the tap prompt shows.
-                    Character.GetComponent<Rigidbody2D>().gravityScale = 1.5f;
+                    Character.GetComponent<Rigidbody2D>().gravityScale = Singleton<PlayerController>.Instance.gravityScale;
                     break;
                 case GameState.taptoPlay:
 
