@@ -95,11 +95,11 @@ public class ObstracleController : Singleton<ObstracleController>
         previuseObs = obstraclesList[0];
         while (Singleton<GameManager>.Instance.gameState == GameState.inPlay)
         {
-            // About half the spawn cycles also activate a coin: f>25 holds for 24 of the 50
-            // values.
-            int f = Random.Range(0, 50);
+            // About half the spawn cycles also activate a coin: coinChance>25 holds for 24 of the
+            // 50 values.
+            int coinChance = Random.Range(0, 50);
 
-            if(f>25)
+            if(coinChance>25)
             {
                 Singleton<CoinGenereter>.Instance.CoinActive();
             }
