@@ -55,12 +55,12 @@ namespace Games.UI {
 		
 		void DestroyObjects()
 		{
-            GameObject childObject = GameManager.Instance.runtimeEnvironment;
+            GameObject runtimeEnvironment = GameManager.Instance.runtimeEnvironment;
             // Destroy is deferred to the end of the frame, so childCount and the indices stay
             // fixed during this loop.
-            for (int i = 0; i < childObject.transform.childCount; i++)
+            for (int i = 0; i < runtimeEnvironment.transform.childCount; i++)
             {
-                Destroy(childObject.transform.GetChild(i).gameObject);
+                Destroy(runtimeEnvironment.transform.GetChild(i).gameObject);
             }
 
         }
